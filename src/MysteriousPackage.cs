@@ -1,10 +1,12 @@
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
-/// Parachuted package that sways sideways while falling and is destroyed after 15 s.
+/// Parachuted package that sways sideways while falling and is destroyed after 15 s. A tap drops the
+/// parachute and opens the popup.
 /// </summary>
-public class MysteriousPackage : MonoBehaviour
+public class MysteriousPackage : MonoBehaviour, IPointerClickHandler
 {
     public Rigidbody2D rigid;
     public LineRenderer [] lines;
@@ -32,6 +34,14 @@ public class MysteriousPackage : MonoBehaviour
         parachute.enabled = false;
         foreach (LineRenderer lr in lines) {
             lr.enabled = false;
+        }
+    }
+
+    public void OnPointerClick (PointerEventData eventData)
+    {
+        if (parachute.enabled) {
+            RemoveParachute ();
+            MysteriousPackagePopup.Instance.Show ();
         }
     }
 

@@ -64,6 +64,7 @@ public class MysteriousPackagePopup : Popup
     }
     public void Collectx2()
     {
+        Ads.ShowRewarded(AdRewardSource.MysteriousPackage, Collectx2Success);
     }
 
     public void Collectx2Success()

@@ -1,0 +1,6 @@
+public enum ButterflyType
+{
+    First,
+    Second,
+    Third
+}
