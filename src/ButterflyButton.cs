@@ -318,6 +318,8 @@ public class ButterflyButton : CheckButton
 			_data.IncreaseLevel();
 			Main.nectar -= price;
 
+			// The x10 offer is priced at the new level, as Upgrade10x charges it.
+			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + _data.level);
 			ShowUpgrade10xButtonIfNeeded();
 
 			// At level 50 the butterfly is an adult, and a new egg for the next butterfly of the

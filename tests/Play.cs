@@ -37,5 +37,6 @@ static class Play
     public static void Buy(int row, int times)
     {
         for (int i = 0; i < times; i++) Do("list;buy " + row);
+        Run(0.02f);
     }
 }
