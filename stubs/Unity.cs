@@ -95,14 +95,7 @@ namespace UnityEngine
 
         internal void Wake()
         {
-            foreach (Behaviour b in components.OfType<Behaviour>().ToArray())
-                if (!b.awake)
-                {
-                    b.awake = true;
-                    b.Send("Awake");
-                }
-            foreach (Behaviour b in components.OfType<Behaviour>().ToArray())
-                if (b.enabled) b.Send("OnEnable");
+            foreach (Behaviour b in components.OfType<Behaviour>().ToArray()) b.Wake();
             foreach (Transform child in transform.children.ToArray())
                 if (child.gameObject.activeSelf) child.gameObject.Wake();
         }
@@ -114,7 +107,7 @@ namespace UnityEngine
             if (c is Behaviour b)
             {
                 Engine.behaviours.Add(b);
-                if (activeInHierarchy) Wake();
+                if (activeInHierarchy) b.Wake();
             }
             return c;
         }
@@ -188,6 +181,17 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
+
+        // Awake the first time the component comes to life, OnEnable each time.
+        internal void Wake()
+        {
+            if (!awake)
+            {
+                awake = true;
+                Send("Awake");
+            }
+            if (enabled) Send("OnEnable");
+        }
 
         // Calls a message such as Start or Update by name, private or public, as Unity does.
         internal void Send(string message)

@@ -103,6 +103,7 @@ public class ListTests
     {
         NewGame(tutorial: true);
         Main.level = 2;
+        Main.nectar = 1000;
         Do("list;buy 1");
         Assert.False(Main.butterflies.sorted.ContainsKey(1));
         Do("buy 0;tap slot 1;tap slot 1;list");

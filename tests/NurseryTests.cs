@@ -96,4 +96,17 @@ public class NurseryTests
         Run(1.05f);
         Assert.InRange(Main.nectar - 50, income, 2 * income);
     }
+
+    [Fact]
+    public void DraggingMovesTheViewWithinTheBackground()
+    {
+        NewGame();
+        Do("drag 600 400");
+        Run(3);
+        Assert.Equal(2.08f, Camera.main.transform.position.x, 0.01f);
+        Assert.Equal(1.04f, Background.Instance.back.transform.position.x, 0.01f);
+        Do("drag 0 100000");
+        Run(5);
+        Assert.Equal(-17.19f, Camera.main.transform.position.x, 0.01f);
+    }
 }
