@@ -448,8 +448,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public Vector3[] positions = new Vector3[2];
-        public void SetPosition(int index, Vector3 position) => positions[index] = position;
+        // Nothing is drawn.
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class ParticleSystem : Component
