@@ -56,7 +56,6 @@ public static class Commands
             case "collect": popup.Collect(); break;
             case "collect3": popup.Collectx2(); break;
             case "state": return State();
-            default: return Help;
         }
         return "";
     }
