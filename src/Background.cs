@@ -95,7 +95,7 @@ public class Background : MonoBehaviour, IBeginDragHandler, IDragHandler
 
         // The lerp factor is scaled by 50 times the frame time, so at 50 fps it comes to about
         // speedDelta per frame.
-        mainCamera.transform.position = Vector3.Slerp(mainCamera.transform.position, toMove, speedDelta * Time.smoothDeltaTime * 50);
+        mainCamera.transform.position = Vector3.Lerp(mainCamera.transform.position, toMove, speedDelta * Time.smoothDeltaTime * 50);
 
         // Background moves half as far as the camera, so it seems to sit deeper in the scene than
         // the foreground.

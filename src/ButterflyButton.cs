@@ -393,6 +393,10 @@ public class ButterflyButton : CheckButton
 				_data.IncreaseLevel();
 			}
 
+			// The next x10 offer is priced at the new level, as in Upgrade.
+			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + _data.level);
+			ShowUpgrade10xButtonIfNeeded();
+
 			if ( _data.level >= 50 )// adult butterfly
 			{
 				buy10xButton.gameObject.SetActive(false);

@@ -73,7 +73,7 @@ public class ButterflyListSection : ListSection
 			// is not open.
 			if ( buyCount > prevBuyCount )
 			{
-				List.Instance.ShowPlantBadge();
+				List.Instance.butterflies.badge.SetActive(true);
 			}
 		}
 	}

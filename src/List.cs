@@ -40,9 +40,4 @@ public class List : MonoBehaviour
 		panel.transform.localScale = Vector3.zero;
 		butterflies.isActive = false;
 	}
-
-	public void ShowPlantBadge()
-	{
-		butterflies.badge.SetActive( true );
-	}
 }

@@ -292,19 +292,8 @@ namespace UnityEngine
         public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 
-        // Turns a toward b and scales its length between theirs, by t from 0 to 1.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp(t, 0f, 1f);
-            Vector3 from = a.normalized, to = b.normalized;
-            float dot = Mathf.Clamp(from.x * to.x + from.y * to.y + from.z * to.z, -1f, 1f);
-            float angle = (float)Math.Acos(dot) * t;
-            Vector3 side = (to - from * dot).normalized;
-            return (from * (float)Math.Cos(angle) + side * Mathf.Sin(angle)) * (a.magnitude + (b.magnitude - a.magnitude) * t);
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0f, 1f);
     }
 
     public struct Quaternion

@@ -59,6 +59,8 @@ public class ListTests
         Assert.Equal("x10\n<sprite=0> " + (price * 10).ToCurrency(), Row(0).buy10xButton.label.text);
         Do("x10 0");
         Assert.Equal((12, 1e6 - 33 - price * 10), (data.level, Main.nectar));
+        Run(0.02f);
+        Assert.Equal("x10\n<sprite=0> " + (ButterflyData.GetPrice(0, 12) * 10).ToCurrency(), Row(0).buy10xButton.label.text);
         Buy(0, 28);
         Assert.Equal(("x10", 40), (Row(0).buy10xButton.label.text.Substring(0, 3), data.level));
         Do("x10 0");
