@@ -22,7 +22,7 @@ public class ButterflyButton : CheckButton
 	public UpgradeButton buyButton;
 	public UpgradeButton buy10xButton;
 
-	[Header("Upgrade settins")]
+	[Header("Upgrade settings")]
 	public Color buyColor;
 	public Color hatchColor;
 	public Color upgradeColor;
@@ -304,27 +304,24 @@ public class ButterflyButton : CheckButton
 			data = newButterfly;
 		}
 
-
-		ButterflyData _data = data;
-
-		if ( _data.butterfly == null )// ready to place
+		if ( data.butterfly == null )// ready to place
 		{
-			GamePlay.butterflyToPlace = _data;
+			GamePlay.butterflyToPlace = data;
 			ReadyToPlace();
 		}
 		else// just upgrade
 		{
 			upgraded = true;
-			_data.IncreaseLevel();
+			data.IncreaseLevel();
 			Main.nectar -= price;
 
 			// The x10 offer is priced at the new level, as Upgrade10x charges it.
-			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + _data.level);
+			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + data.level);
 			ShowUpgrade10xButtonIfNeeded();
 
 			// At level 50 the butterfly is an adult, and a new egg for the next butterfly of the
 			// species becomes the row's target.
-			if ( _data.level >= 50 )// adult butterfly
+			if ( data.level >= 50 )// adult butterfly
 			{
 				ButterflyData newButterfly = new ButterflyData()
 				{
@@ -383,21 +380,19 @@ public class ButterflyButton : CheckButton
 		}
 		else
 		{
-			ButterflyData _data = data;
-
 			// Charges upgrade10xMax times the current price, using the count set by the last
 			// UpdateButton or ShowUpgrade10xButtonIfNeeded.
 			Main.nectar -= price * upgrade10xMax;
 			for ( int i = 0; i < upgrade10xMax; i++ )
 			{
-				_data.IncreaseLevel();
+				data.IncreaseLevel();
 			}
 
 			// The next x10 offer is priced at the new level, as in Upgrade.
-			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + _data.level);
+			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + data.level);
 			ShowUpgrade10xButtonIfNeeded();
 
-			if ( _data.level >= 50 )// adult butterfly
+			if ( data.level >= 50 )// adult butterfly
 			{
 				buy10xButton.gameObject.SetActive(false);
 				ButterflyData newButterfly = new ButterflyData()
