@@ -73,7 +73,7 @@ public class Butterfly : MonoBehaviour, IPointerClickHandler
         transform.Translate (Vector3.up * 0.25f);
 
         transform.localScale = Vector3.zero;
-        transform.DOScale (Vector3.one * 1f, 1f).SetDelay (1.25f);
+        transform.DOScale (Vector3.one, 1f).SetDelay (1.25f);
 
         if (animated) {
             transform.DOLocalMoveY (0, 1f).SetDelay (1.25f).OnComplete (() => {
@@ -109,14 +109,14 @@ public class Butterfly : MonoBehaviour, IPointerClickHandler
         // The random split keeps the one-second period but offsets each butterfly's tick phase.
         float time = Random.Range(0f, 1f);
 
-        WaitForSeconds coroutine = new WaitForSeconds(1 - time);
-        WaitForSeconds coroutineAfter = new WaitForSeconds(time);
+        WaitForSeconds waitBefore = new WaitForSeconds(1 - time);
+        WaitForSeconds waitAfter = new WaitForSeconds(time);
         while (true)
         {
 
-            yield return coroutine;
+            yield return waitBefore;
             ShowPlus(false);
-            yield return coroutineAfter;
+            yield return waitAfter;
         }
     }
 
@@ -132,12 +132,10 @@ public class Butterfly : MonoBehaviour, IPointerClickHandler
         
         TopBar.Instance.UpdateProgress();
 
-        Vector3 position = this.transform.position;
-
         if (Time.time - timePlus > 0.1f)
         {
             timePlus = Time.time;
-            Plus p = EZ_PoolManager.Spawn(plus_prefab.transform, position, Quaternion.identity).GetComponent<Plus>();
+            Plus p = EZ_PoolManager.Spawn(plus_prefab.transform, transform.position, Quaternion.identity).GetComponent<Plus>();
             p.transform.Translate(new Vector3(0,(data.level > 20) ? 0.5f : 0.25f , - 0.5f));
             p.Show(data.value * GamePlay.boosterProduction * Main.boosters [4].value);
 
