@@ -42,10 +42,10 @@ public class MysteriousPackagePopup : Popup
         // Count-up runs 20 steps of earnings/20, so floating sums may drift off the exact total;
         // the final label write below corrects that.
         double current = 0;
-        var wiater = new WaitForSeconds(time / 20);
+        var waiter = new WaitForSeconds(time / 20);
         for (int i = 0; i < 20; i++)
         {
-            yield return wiater;
+            yield return waiter;
             current += toAdd;
             label.text = "<sprite=0> " + current.ToCurrency();
         }
