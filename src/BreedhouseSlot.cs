@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using EZ_Pooling;
 using System;
 using DG.Tweening;
-using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 
 /// <summary>

@@ -478,8 +478,6 @@ namespace UnityEngine.Rendering
     }
 }
 
-namespace UnityEngine.SocialPlatforms { }
-
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData
