@@ -315,8 +315,6 @@ public class ButterflyButton : CheckButton
 			data.IncreaseLevel();
 			Main.nectar -= price;
 
-			// The x10 offer is priced at the new level, as Upgrade10x charges it.
-			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + data.level);
 			ShowUpgrade10xButtonIfNeeded();
 
 			// At level 50 the butterfly is an adult, and a new egg for the next butterfly of the
@@ -345,7 +343,9 @@ public class ButterflyButton : CheckButton
 
 	public void ShowUpgrade10xButtonIfNeeded()
 	{
-		// Recomputed after the level rise, so the offer covers only the levels left before 50.
+		// Recomputed after the level rise, so the offer is priced at the new level, as Upgrade10x
+		// charges it, and covers only the levels left before 50.
+		price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + data.level);
 		upgrade10xMax = Mathf.Clamp(50 - Main.butterflies.sorted[index][currentButterflyIndex].level, 0, 10);
 
 		if ( upgrade10xMax >= 5 && Main.nectar >= price * upgrade10xMax && Main.level >= GamePlay.Instance.butterflyInfos[index].levelRequired )
@@ -388,8 +388,6 @@ public class ButterflyButton : CheckButton
 				data.IncreaseLevel();
 			}
 
-			// The next x10 offer is priced at the new level, as in Upgrade.
-			price = ButterflyData.GetPrice(index, currentButterflyIndex * 50 + data.level);
 			ShowUpgrade10xButtonIfNeeded();
 
 			if ( data.level >= 50 )// adult butterfly
